@@ -9,7 +9,7 @@ using UnityEngine.Audio;
 
 public abstract class GameTest
 {
-    protected static readonly string Folder = Directory.CreateTempSubdirectory("platformer-tests").FullName;
+    static readonly string Folder = Directory.CreateTempSubdirectory("platformer-tests").FullName;
     readonly StringWriter output = new StringWriter();
 
     static GameTest()
