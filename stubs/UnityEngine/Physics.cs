@@ -14,7 +14,6 @@ namespace UnityEngine
         public static Vector2 zero => new Vector2(0, 0);
         public static Vector2 down => new Vector2(0, -1);
 
-        public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
     }
 
@@ -106,7 +105,7 @@ namespace UnityEngine
     {
         public static RaycastHit2D BoxCast(Vector2 origin, Vector2 size, float angle, Vector2 direction, float distance, int layerMask)
         {
-            var d = ((Vector3)direction).normalized;
+            var d = new Vector3(direction.x, direction.y, 0).normalized;
             var swept = new Bounds
             {
                 center = new Vector3(origin.x + d.x * distance / 2, origin.y + d.y * distance / 2, 0),
