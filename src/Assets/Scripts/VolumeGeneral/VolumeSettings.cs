@@ -43,10 +43,10 @@ public class VolumeSettings : MonoBehaviour {
 
     public void SetVolumeMusic() {
         if(EventSystem.current.currentSelectedGameObject != null) {
-            float v_sliderValue = EventSystem.current.currentSelectedGameObject.GetComponent<Slider>().value;
-            myMixer.SetFloat("Music", Mathf.Log10(v_sliderValue) * 20);
-            PlayerPrefs.SetFloat("musicVolume", v_sliderValue);
-            SyncSliders(v_sliderValue, musicSliders);
+            float sliderValue = EventSystem.current.currentSelectedGameObject.GetComponent<Slider>().value;
+            myMixer.SetFloat("Music", Mathf.Log10(sliderValue) * 20);
+            PlayerPrefs.SetFloat("musicVolume", sliderValue);
+            SyncSliders(sliderValue, musicSliders);
         }
     }
 
@@ -68,12 +68,12 @@ public class VolumeSettings : MonoBehaviour {
     }
 
     protected void LoadVolumeMusic() {
-        float v_sliderValue = PlayerPrefs.GetFloat("musicVolume");
+        float sliderValue = PlayerPrefs.GetFloat("musicVolume");
 
         foreach(Slider slider in musicSliders) {
-            slider.value = v_sliderValue;
+            slider.value = sliderValue;
         }
-        myMixer.SetFloat("Music", Mathf.Log10(v_sliderValue) * 20);
+        myMixer.SetFloat("Music", Mathf.Log10(sliderValue) * 20);
     }
 
     protected void LoadVolumeSFX() {
