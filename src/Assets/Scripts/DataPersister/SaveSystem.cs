@@ -17,8 +17,7 @@ public static class SaveSystem {
         if(File.Exists(filePath)) {
             string json = File.ReadAllText(filePath, Encoding.UTF8);
             try {
-                PlayerData data = JsonUtility.FromJson<PlayerData>(json);
-                return data;
+                return JsonUtility.FromJson<PlayerData>(json);
             } catch(ArgumentException) {
                 Debug.LogWarning("Save file could not be read: " + filePath);
                 return null;
