@@ -91,8 +91,7 @@ public class PlayerMovement : MonoBehaviour
 
         if(jumpedFromWall && wallJumpCooldownTime > 0f)
         {
-            float lerpVelocityX;
-            lerpVelocityX = Mathf.Lerp(body.velocity.x, horizontalVelocity, lerpTime * Time.deltaTime);
+            float lerpVelocityX = Mathf.Lerp(body.velocity.x, horizontalVelocity, lerpTime * Time.deltaTime);
             body.velocity = new Vector2(lerpVelocityX, body.velocity.y);
         }
         else
