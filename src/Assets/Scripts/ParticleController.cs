@@ -52,7 +52,7 @@ public class ParticleController : MonoBehaviour
         {
             jumpParticles.Play();
         }
-        else if(!wasGrounded  & grounded)
+        else if(!wasGrounded && grounded)
         {
             jumpParticles.Play();
             audioManager.PlaySFX(audioManager.land);
