@@ -15,10 +15,10 @@ public class MainMenu : MonoBehaviour
         SettingsPanel.SetActive(false);
     }
 
-    public void GoToScene(string LoadScene)
+    public void GoToScene(string scene)
     {
         Time.timeScale = 1f;
-        SceneManager.LoadScene("Levels/" + LoadScene);
+        SceneManager.LoadScene("Levels/" + scene);
     }
 
     public void OptionLogic()
